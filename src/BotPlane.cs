@@ -22,6 +22,7 @@ public class BotPlane : LevelTask
     Vector3 currvelocity;
     public override void Start()
     {
+        base.Start();
         // The speed is picked once per plane.
         speed = UnityEngine.Random.Range(mspeed, maxspeed);
         curr = transform.position;

@@ -41,9 +41,8 @@ public class CarDamage : MonoBehaviour
         {
             for (int i = 0; i < coll.contacts.Length; i++)
             {
-                // Every pass uses the first contact, so a collision with n contacts dents and
-                // deducts n times.
-                Vector3 collPoint = coll.contacts[0].point;
+                // Each pass dents at its own contact and deducts the impact speed again.
+                Vector3 collPoint = coll.contacts[i].point;
                 Vector3 collForce = coll.relativeVelocity;
 
 
@@ -58,10 +57,10 @@ public class CarDamage : MonoBehaviour
                 Vector3 d = transform.position - collPoint;
                 // Impact speed times the cosine between the contact normal and the direction to
                 // the car centre: 15 m/s head-on with maxCollPower 30 gives 0.5.
-                float dot = collForce.magnitude * Vector3.Dot(coll.contacts[0].normal, d.normalized);
+                float dot = collForce.magnitude * Vector3.Dot(coll.contacts[i].normal, d.normalized);
 
 
-                OnMeshForce(collPoint, Mathf.Clamp01(dot / maxCollPower), coll.contacts[0].normal);
+                OnMeshForce(collPoint, Mathf.Clamp01(dot / maxCollPower), coll.contacts[i].normal);
 
             }
         }

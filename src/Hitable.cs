@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Hitable : MonoBehaviour
+{
+    public virtual void OnDead()
+    {
+    }
+}

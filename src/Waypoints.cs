@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Waypoints : MonoBehaviour
+{
+    public Vector3[] waypoints;
+}
