@@ -71,11 +71,7 @@ namespace UnityEngine
         internal bool playing;
         public float speed = 1, time, length;
 
-        public float normalizedTime
-        {
-            get => time / length;
-            set => time = value * length;
-        }
+        public float normalizedTime { set => time = value * length; }
     }
 
     // Legacy animation with its one clip: a playing clip advances by speed and, past either end,

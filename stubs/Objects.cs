@@ -23,8 +23,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => Alive(o);
         public static bool operator ==(Object a, Object b) => !(Alive(a) || Alive(b)) || ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object o) => base.Equals(o);
-        public override int GetHashCode() => base.GetHashCode();
         internal Object Copy() => (Object)MemberwiseClone();
 
         public static void Destroy(Object obj, float t = 0) => Host.Destroy(obj, t);

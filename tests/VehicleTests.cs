@@ -100,8 +100,10 @@ public class VehicleTests : Scene
     public void FlyingCarSwingsItsWheelsAndFlies()
     {
         FlyingCar car = MakeCar();
+        AudioSource gears = car.gears = Add<AudioSource>("gears", car.transform), charge = car.charge = Add<AudioSource>("charge", car.transform);
         Host.Run(0.02f);
         GameGUI.Call("setwings", true);
+        Assert.True(gears.isPlaying && charge.isPlaying);
         Host.SetAxis("Vertical", 1);
         Host.Run(3);
         // Left and right wheels tilt by about the angle, mirrored.
@@ -111,6 +113,7 @@ public class VehicleTests : Scene
         GameGUI.Call("setwings", false);
         Host.Run(6);
         Assert.True(Vector3.Dot(car.wheels[0].transform.right, car.transform.right) > 0.999f);
+        Assert.False(gears.isPlaying || charge.isPlaying);
     }
 
     [Fact]
