@@ -173,7 +173,7 @@ namespace UnityEngine
     {
         public float fieldOfView = 60;
 
-        public static Camera main => Host.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => Host.Live<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera");
 
         // Pixels from the bottom left, and the depth ahead of the camera.
         public Vector3 WorldToScreenPoint(Vector3 position)

@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0) => Host.Destroy(obj, t);
         public static T Instantiate<T>(T original) where T : Object => (T)(Object)Host.Copy(original as GameObject);
-        public static T FindObjectOfType<T>() where T : Object => Host.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Host.Live<T>().FirstOrDefault();
     }
 
     public class GameObject : Object

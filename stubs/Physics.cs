@@ -101,7 +101,7 @@ namespace UnityEngine
     public static class Physics
     {
         static IEnumerable<Collider> Colliders(int layerMask) =>
-            Host.Live().SelectMany(g => g.components).OfType<Collider>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0);
+            Host.Live<Collider>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0);
 
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
         {
