@@ -45,8 +45,7 @@ public class BotPlane : LevelTask
                 }
             }
 
-            // Every later waypoint switch reuses this delay, e.g. 600 m at 60 m/s switches every
-            // 10 s.
+            // The first switch comes after the flight to it, e.g. 600 m at 60 m/s after 10 s.
             time = min / speed;
             target = waypoints.waypoints[currway];
             StartCoroutine(FollowWaypoint());
@@ -97,6 +96,8 @@ public class BotPlane : LevelTask
         target = waypoints.waypoints[currway];
         // The integer overload gives a jitter of -20 to 19.
         target.y = target.y + UnityEngine.Random.Range(-20, 20);
+        // Each later switch waits for the flight to the new target.
+        time = Vector3.Distance(transform.position, target) / speed;
         StartCoroutine(FollowWaypoint());
     }
     void OnDestroy()

@@ -39,21 +39,21 @@ public class CarDamage : MonoBehaviour
     {
         if (coll.contacts.Length > 0)
         {
+            // can is a budget cut once a collision by impact speed; below zero the game switches
+            // to the GameOver screen.
+            can -= coll.relativeVelocity.magnitude;
+            if (can < 0)
+            {
+                NavigationManager.Get("Game").gameObject.SetActive(false);
+                NavigationManager.Get("GameOver").gameObject.SetActive(true);
+            }
             for (int i = 0; i < coll.contacts.Length; i++)
             {
-                // Each pass dents at its own contact and deducts the impact speed again.
+                // Each pass dents at its own contact.
                 Vector3 collPoint = coll.contacts[i].point;
                 Vector3 collForce = coll.relativeVelocity;
 
 
-                // can is a budget cut by impact speed; below zero the game switches to the
-                // GameOver screen.
-                can -= coll.relativeVelocity.magnitude;
-                if (can < 0)
-                {
-                    NavigationManager.Get("Game").gameObject.SetActive(false);
-                    NavigationManager.Get("GameOver").gameObject.SetActive(true);
-                }
                 Vector3 d = transform.position - collPoint;
                 // Impact speed times the cosine between the contact normal and the direction to
                 // the car centre: 15 m/s head-on with maxCollPower 30 gives 0.5.

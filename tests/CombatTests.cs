@@ -19,7 +19,7 @@ public class CombatTests : Scene
         Host.Run(2.6f);
         Assert.True(plane.transform.forward.x < -0.9f);
         Assert.InRange(Object.FindObjectOfType<Hitable>().transform.position.y - plane.transform.position.y, -11, -9);
-        Host.Run(3.5f);
+        Host.Run(11.5f);
         Assert.True(plane.transform.forward.x > 0.5f);
     }
 

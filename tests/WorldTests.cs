@@ -13,7 +13,7 @@ public class WorldTests : Scene
         Vector3[] start = { new Vector3(-1, 0, 2), new Vector3(1, 0, 2), Vector3.zero };
         mesh.mesh.vertices = start;
         CarDamage damage = mesh.gameObject.AddComponent<CarDamage>();
-        damage.can = 25;
+        damage.can = 19;
         Host.Run(0.02f);
         Vector3[] Hit(float speed, params float[] xs)
         {
@@ -27,14 +27,15 @@ public class WorldTests : Scene
         Assert.InRange(v[0].z, 1.5f, 1.7f);
         Assert.InRange(v[1].z, 1.5f, 1.7f);
         Assert.Equal(Vector3.zero, v[2]);
-        Assert.Equal(-5, damage.can);
-        Assert.False(game.activeSelf);
-        Assert.True(over.activeSelf);
+        Assert.Equal(4, damage.can);
+        Assert.True(game.activeSelf);
         damage.Repair();
         Assert.Equal(start, mesh.mesh.vertices);
         v = Hit(5, -1);
         Assert.InRange(v[0].z, 1.8f, 1.95f);
         Assert.Equal(2, v[1].z);
+        Assert.False(game.activeSelf);
+        Assert.True(over.activeSelf);
     }
 
     [Fact]
