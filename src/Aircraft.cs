@@ -19,7 +19,7 @@ public class Aircraft : MonoBehaviour
         flying = true;
     }
 
-    public void DisableAirCraft()
+    public void DisableAircraft()
     {
         flying = false;
     }

@@ -3,12 +3,12 @@ using System.Collections;
 
 public class KanatController : MonoBehaviour {
 
-    Animator[] anim;
+    Animator[] animators;
     Animation[] anims;
     public bool legacy = false;
     public float[] times;
-    private Coroutine coco;
-    private bool valx = false;
+    private Coroutine closeRoutine;
+    private bool wingsOpen = false;
 	// Use this for initialization
     void Awake()
     {
@@ -29,7 +29,7 @@ public class KanatController : MonoBehaviour {
 
     void Start () {
         
-       anim= GetComponentsInChildren<Animator>();
+       animators= GetComponentsInChildren<Animator>();
         anims = GetComponentsInChildren<Animation>();
         // Playing in reverse from time 0 holds each clip at its first frame, which is the pose
         // setwings(false) ends on.
@@ -44,7 +44,7 @@ public class KanatController : MonoBehaviour {
 	public void OpenWings(object[] o)
     {
         // OpenWings only drives Animators; legacy Animations are left as they are.
-        foreach (Animator a in anim)
+        foreach (Animator a in animators)
         a.SetBool("open", true);
         // When legacy is false, an Aircraft must exist on this object or a parent.
         if (!legacy)
@@ -54,7 +54,7 @@ public class KanatController : MonoBehaviour {
     }
     public void CloseWings(object o)
     {
-        foreach (Animator a in anim)
+        foreach (Animator a in animators)
         {
             a.SetBool("open", false);
         }
@@ -66,7 +66,7 @@ public class KanatController : MonoBehaviour {
         }
         if (!legacy)
         {
-            transform.GetComponentInParent<Aircraft>().DisableAirCraft();
+            transform.GetComponentInParent<Aircraft>().DisableAircraft();
         }
     }
 
@@ -77,7 +77,7 @@ public class KanatController : MonoBehaviour {
     {
         
         yield return new WaitForSeconds(sec);
-        if (!valx)
+        if (!wingsOpen)
             yield break;
         else
         {
@@ -99,7 +99,7 @@ public class KanatController : MonoBehaviour {
     {
 
         yield return new WaitForSeconds(sec);
-        if (valx)
+        if (wingsOpen)
             yield break;
         else
         {
@@ -122,8 +122,8 @@ public class KanatController : MonoBehaviour {
     {
         // b[0] must be a bool or the cast throws.
         bool o = (bool)b[0];
-        valx = o;
-        foreach (Animator ani in anim)
+        wingsOpen = o;
+        foreach (Animator ani in animators)
             ani.SetBool("open", o);
 
         // With exactly three clips, opening plays clip 0 first and clips 1 and 2 after it; closing
@@ -148,7 +148,7 @@ public class KanatController : MonoBehaviour {
                     var anima = anims[i];
                     anima[anima.clip.name].speed = -1;
 
-                    coco = StartCoroutine(acsonra2(anima[anima.clip.name].length - anima[anima.clip.name].time));
+                    closeRoutine = StartCoroutine(acsonra2(anima[anima.clip.name].length - anima[anima.clip.name].time));
                     // A reversed clip is only restarted from its end when both it and clip 0 are
                     // idle.
                     if (!anima.IsPlaying(anima.clip.name)&& !anim.isPlaying)
@@ -191,7 +191,7 @@ public class KanatController : MonoBehaviour {
             if (o)
                 transform.GetComponentInParent<Aircraft>().EnableAircraft();
             else
-                transform.GetComponentInParent<Aircraft>().DisableAirCraft();
+                transform.GetComponentInParent<Aircraft>().DisableAircraft();
         }
     }
 	
