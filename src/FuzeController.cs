@@ -3,7 +3,7 @@ using System.Collections;
 
 public class FuzeController : MonoBehaviour {
 
-    Weapon[] weapones;
+    Weapon[] weapons;
     int currfuze = 0;
     public Texture lockedTexture;
     public Transform _target;
@@ -12,7 +12,7 @@ public class FuzeController : MonoBehaviour {
 
     void Awake()
     {
-        weapones = gameObject.GetComponentsInChildren<Weapon>();
+        weapons = gameObject.GetComponentsInChildren<Weapon>();
         GameGUI.RegisterP("firefuze", Fire);
         // Only colliders on the "Bot" layer can be locked.
         layermask = (1 << LayerMask.NameToLayer("Bot"));
@@ -26,7 +26,7 @@ public class FuzeController : MonoBehaviour {
         get { return _target; }
         set {
             _target = value;
-            foreach(Weapon w in weapones)
+            foreach(Weapon w in weapons)
             {
                 if (w && _target)
                     w.target = _target.gameObject;
@@ -47,19 +47,19 @@ public class FuzeController : MonoBehaviour {
     {
         // The lock is dropped when the target is behind or off screen.
         if (target && lockedTexture)
-            if (Vector3.Dot(transform.forward, target.transform.position - transform.position) > 0)
+            if (Vector3.Dot(transform.forward, target.position - transform.position) > 0)
             {
-                Vector3 gg = Camera.main.GetComponent<Camera>().WorldToScreenPoint(target.transform.position);
-                if (new Rect(0, 0, Screen.width, Screen.height).Contains(gg))
+                Vector3 screenPoint = Camera.main.WorldToScreenPoint(target.position);
+                if (new Rect(0, 0, Screen.width, Screen.height).Contains(screenPoint))
                 {
                     float maxdist = 1000;
-                    float dist = Vector3.Distance(transform.position, target.transform.position);
+                    float dist = Vector3.Distance(transform.position, target.position);
                     if (dist > maxdist)
                         dist = maxdist;
                     // The marker scale is 0.55 at 0 m, 0.325 at 500 m and 0.1 at 1000 m or more.
                     float scale = ((maxdist - dist) / (maxdist * 2) * 0.9f + 0.1f);
                     // GUI y counts from the top and screen y from the bottom.
-                    GUI.DrawTexture(new Rect(gg.x - lockedTexture.width * scale / 2, Screen.height - gg.y - lockedTexture.height * scale / 2, lockedTexture.width * scale, lockedTexture.height * scale), lockedTexture);
+                    GUI.DrawTexture(new Rect(screenPoint.x - lockedTexture.width * scale / 2, Screen.height - screenPoint.y - lockedTexture.height * scale / 2, lockedTexture.width * scale, lockedTexture.height * scale), lockedTexture);
                 }
                 else
                 {
@@ -77,16 +77,16 @@ public class FuzeController : MonoBehaviour {
         // nothing.
         while (true)
         {
-            if (weapones.Length == 0)
+            if (weapons.Length == 0)
                 return;
-            if (weapones.Length <= currfuze)
+            if (weapons.Length <= currfuze)
                 currfuze = 0;
-            if (weapones[currfuze] != null)
+            if (weapons[currfuze] != null)
                 break;
-            weapones = gameObject.GetComponentsInChildren<Weapon>();
+            weapons = gameObject.GetComponentsInChildren<Weapon>();
         }
 
-        weapones[currfuze].Fire();
+        weapons[currfuze].Fire();
         currfuze++;
     }
 
@@ -94,7 +94,7 @@ public class FuzeController : MonoBehaviour {
     {
         
         yield return new WaitForSeconds(0.3f);
-        foreach(Weapon w in weapones)
+        foreach(Weapon w in weapons)
         {
         }
         
