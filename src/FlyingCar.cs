@@ -14,9 +14,9 @@ public class FlyingCar : SimpleLand
     bool ggg = true;
     bool flying = false;
     Vector3 angular;
-    Vector3 vectorel;
+    Vector3 localVelocity;
     float throttle;
-    float smoothv = 0;
+    float pitchInput = 0;
     public AudioSource gears;
     public AudioSource charge;
     public bool savecolor ;
@@ -128,7 +128,7 @@ public class FlyingCar : SimpleLand
 
         }
         // UpdateWheel reads this each frame.
-        smoothv = CrossInput.GetAxis("Pitch");
+        pitchInput = CrossInput.GetAxis("Pitch");
 
     }
     public override void FixedUpdate()
@@ -173,16 +173,15 @@ public class FlyingCar : SimpleLand
         if (flying||changing)
         {
             angular = transform.InverseTransformVector(rigidbody.angularVelocity);
-            vectorel = transform.InverseTransformVector(rigidbody.velocity);
+            localVelocity = transform.InverseTransformVector(rigidbody.velocity);
             float drag = 0.5f;
             // Sideways drag is 0.5 × the local sideways speed, applied as acceleration before the
             // vector is normalized.
-            rigidbody.AddForce(transform.right * ((-vectorel.x) * drag), ForceMode.Acceleration);
-            vectorel.Normalize();
+            rigidbody.AddForce(transform.right * ((-localVelocity.x) * drag), ForceMode.Acceleration);
+            localVelocity.Normalize();
             foreach (Wheel w in wheels)
             {
-                Vector3 rgb= rigidbody.angularVelocity;
-                angular = transform.InverseTransformVector(rgb);
+                angular = transform.InverseTransformVector(rigidbody.angularVelocity);
                 // Each wheel pushes along its own right axis, mirrored by side, so the tilt set in
                 // UpdateWheel aims the push.
                 rigidbody.AddForceAtPosition(w.transform.right * Mathf.Sign(w.transform.localPosition.x) * rigidbody.mass*6 * throttle *w.force, w.transform.position);
@@ -213,7 +212,7 @@ public class FlyingCar : SimpleLand
             // The base tilt is mirrored between the left and right wheels.
             float extr = ((sign * wheelangle) );
             // The pitch term mixes nose height, pitch rate and forward speed.
-            float c = ((transform.forward.y - angular.x * 0.8f + vectorel.z * 0.1f));
+            float c = ((transform.forward.y - angular.x * 0.8f + localVelocity.z * 0.1f));
 
             // Front and rear wheels correct in opposite directions, and gear flips them.
             extr += (c +CrossInput.GetAxis("Pitch")*1.5f )*-sign2*sign*3 * gear;
@@ -236,7 +235,7 @@ public class FlyingCar : SimpleLand
             if (w.Steer)
                 w.transform.Rotate(0, CrossInput.horizontal * 5, 0);
 
-            w.transform.Rotate(0, smoothv * -30 * sign, 0);
+            w.transform.Rotate(0, pitchInput * -30 * sign, 0);
 
 
             w.ang += w.collider.rpm * Time.deltaTime * 9;
