@@ -9,7 +9,7 @@ public class BotPlane : LevelTask
     private float speed;
     private Vector3 target;
     public Waypoints waypoints;
-    private Vector3 curr;
+    private Vector3 startPosition;
     private int currway;
     public float mspeed = 40, maxspeed = 75;
     public GameObject bomb;
@@ -25,7 +25,7 @@ public class BotPlane : LevelTask
         base.Start();
         // The speed is picked once per plane.
         speed = UnityEngine.Random.Range(mspeed, maxspeed);
-        curr = transform.position;
+        startPosition = transform.position;
         float min;
         if (waypoints)
         {
@@ -33,14 +33,12 @@ public class BotPlane : LevelTask
 
             // Starts at the nearest waypoint.
             min = System.Int32.MaxValue;
-            float ind = 0;
             for (int i = 0; i < waypoints.waypoints.Length; i++)
             {
                 float mag = (Vector3.Distance(waypoints.waypoints[i], this.transform.position));
                 if (mag < min)
                 {
                     min = mag;
-                    ind = i;
                     currway = i;
                 }
             }
@@ -75,8 +73,8 @@ public class BotPlane : LevelTask
     IEnumerator RandomTarget()
     {
         // The target is about 1000 m away, between 50 m below and 200 m above the start point.
-        target = curr + UnityEngine.Random.onUnitSphere * 1000 + UnityEngine.Random.insideUnitSphere * 5;
-        target.y = UnityEngine.Random.Range(curr.y - 50, curr.y + 200);
+        target = startPosition + UnityEngine.Random.onUnitSphere * 1000 + UnityEngine.Random.insideUnitSphere * 5;
+        target.y = UnityEngine.Random.Range(startPosition.y - 50, startPosition.y + 200);
         // The integer overload excludes 8, so the wait is 4 to 7 s.
         yield return new WaitForSeconds(UnityEngine.Random.Range(4, 8));
         // Each run starts the next, so the chain lasts until the object is destroyed.
@@ -110,10 +108,10 @@ public class BotPlane : LevelTask
     {
         // A bomb appears every 5 s, 10 m below the plane.
         yield return new WaitForSeconds(5);
-        var gg = Instantiate(bomb) as GameObject;
+        var bombObject = Instantiate(bomb);
         var tmp = transform.position;
         tmp.y -= 10;
-        gg.transform.position = tmp;
+        bombObject.transform.position = tmp;
         StartCoroutine(dropbomb());
     }
     public override IEnumerable<LevelManager.TQuest> GetTasks()
