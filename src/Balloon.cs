@@ -93,9 +93,9 @@ public class Balloon : MonoBehaviour
         float mult = 5 * add;
         // Tilts the up axis by the current spin; the cross product with world up gives a torque
         // back toward upright.
-        var matrix = Quaternion.AngleAxis(rigidbody.angularVelocity.magnitude * Mathf.Rad2Deg * max / mult, rigidbody.angularVelocity) * transform.up;
-        var torqe = Vector3.Cross(matrix, Vector3.up);
-        rigidbody.AddTorque(torqe * mult * mult * 2 + Vector3.Cross(transform.forward, rigidbody.velocity) * 150 * Time.deltaTime);
+        var tiltedUp = Quaternion.AngleAxis(rigidbody.angularVelocity.magnitude * Mathf.Rad2Deg * max / mult, rigidbody.angularVelocity) * transform.up;
+        var torque = Vector3.Cross(tiltedUp, Vector3.up);
+        rigidbody.AddTorque(torque * mult * mult * 2 + Vector3.Cross(transform.forward, rigidbody.velocity) * 150 * Time.deltaTime);
         // Yaw comes from horizontal input and pitch from the "Pitch" axis, both scaled by mass.
         rigidbody.AddTorque(transform.up * CrossInput.horizontal * Time.deltaTime * rigidbody.mass * 60 + transform.right * CrossInput.GetAxis("Pitch") * rigidbody.mass * 10, ForceMode.Force);
 

@@ -54,10 +54,10 @@ public class CarDamage : MonoBehaviour
                 Vector3 collForce = coll.relativeVelocity;
 
 
-                Vector3 d = transform.position - collPoint;
+                Vector3 toCentre = transform.position - collPoint;
                 // Impact speed times the cosine between the contact normal and the direction to
                 // the car centre: 15 m/s head-on with maxCollPower 30 gives 0.5.
-                float dot = collForce.magnitude * Vector3.Dot(coll.contacts[i].normal, d.normalized);
+                float dot = collForce.magnitude * Vector3.Dot(coll.contacts[i].normal, toCentre.normalized);
 
 
                 OnMeshForce(collPoint, Mathf.Clamp01(dot / maxCollPower), coll.contacts[i].normal);
@@ -94,10 +94,10 @@ public class CarDamage : MonoBehaviour
 
                     // dirManipulator 0 pushes away from the contact; 1 pushes toward the car
                     // centre on the horizontal plane.
-                    Vector3 rr = Vector3.Slerp(dir, newdir, dirManipulator).normalized;
+                    Vector3 push = Vector3.Slerp(dir, newdir, dirManipulator).normalized;
 
                     // The inverse root rotation turns the push back into mesh space.
-                    ver[j] += Quaternion.Inverse(transform.rotation) * rr * distance;
+                    ver[j] += Quaternion.Inverse(transform.rotation) * push * distance;
 
                 }
             }
